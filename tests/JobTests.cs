@@ -8,7 +8,7 @@ public class JobTests : Play
     public void StartShowsTheSplashThenTheMainMenuAndSavesFirstRunDefaults()
     {
         Engine.Load(0);
-        Assert.Equal("scene=0 t=", Run("wait 1").Substring(0, 10));
+        Assert.StartsWith("scene=0 t=", Run("wait 1"));
         Assert.EndsWith("banner=-1,-1,1026,770", Run("wait 0.5"));
         string status = Run("wait 1");
         Assert.Contains("scene=1 ", status);

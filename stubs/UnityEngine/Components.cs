@@ -100,15 +100,14 @@ namespace UnityEngine
 
         void Advance()
         {
-            float now = playing == null ? Time.time : end;
-            if ((playing == null || Time.time >= end) && queued != null)
-            {
-                Begin(queued, now);
-                queued = null;
-            }
             if (playing != null && Time.time >= end)
             {
                 playing = null;
+            }
+            if (playing == null && queued != null)
+            {
+                Begin(queued, Time.time);
+                queued = null;
             }
         }
 
