@@ -114,7 +114,7 @@ namespace UnityEngine
             return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
-        static List<T> Live<T>() where T : Component
+        internal static List<T> Live<T>() where T : Component
         {
             return objects.Where(gameObject => gameObject.activeInHierarchy)
                 .SelectMany(gameObject => gameObject.components.OfType<T>()).ToList();

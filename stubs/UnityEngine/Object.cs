@@ -2,6 +2,7 @@
 // counts as null for ==, != and if (obj), as in Unity.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -124,22 +125,12 @@ namespace UnityEngine
             Engine.doomed.Add((GameObject)obj);
         }
 
+        /// <summary>
+        /// The first live active one, or null.
+        /// </summary>
         public static Object FindObjectOfType(Type type)
         {
-            foreach (GameObject gameObject in Engine.objects)
-            {
-                if (gameObject.activeInHierarchy)
-                {
-                    foreach (Component component in gameObject.components)
-                    {
-                        if (type.IsInstanceOfType(component))
-                        {
-                            return component;
-                        }
-                    }
-                }
-            }
-            return null;
+            return Engine.Live<Component>().FirstOrDefault(type.IsInstanceOfType);
         }
     }
 }
