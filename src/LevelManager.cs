@@ -110,6 +110,7 @@ public class LevelManager : MonoBehaviour
             if (levelstate == LevelStates.LOAD)
             {
                 powUpTimeStart = Time.time;
+                powerUpExtraTime = 0;
                 // Int overload, so the first power-up arrives after a whole 10 to 19 seconds.
                 powUpTime = Random.Range(10, 20);
                 spawntimed = 0.0f;
@@ -181,8 +182,12 @@ public class LevelManager : MonoBehaviour
                 {
                     overClock = true;
                     randomarray = Random.Range(0, callArray.Length);
-                    i = Random.Range(0, callArray[randomarray].addcall_position.Length);
-                    CallClockOn(new Vector3(callArray[randomarray].addcall_position[i], 0, spawndistance));
+                    // A pattern with no add-call positions has no lane for the clock.
+                    if (callArray[randomarray].addcall_position.Length > 0)
+                    {
+                        i = Random.Range(0, callArray[randomarray].addcall_position.Length);
+                        CallClockOn(new Vector3(callArray[randomarray].addcall_position[i], 0, spawndistance));
+                    }
                 }
 
                 else if (Player.Instance.CheckTime > 3.0f)

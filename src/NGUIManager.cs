@@ -310,17 +310,19 @@ public class NGUIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// The menu music is muted before the video; OnV4VCResult or VideoWatchedComplete turn it back
-    /// up. When no video is available it stays muted.
+    /// The menu music is muted only while a video plays; OnV4VCResult or VideoWatchedComplete turn
+    /// it back up.
     /// </summary>
     void Selection_GetFreePoints()
     {
         Debug.Log("Vungle");
         if (Application.internetReachability != NetworkReachability.NotReachable)
         {
-            SoundManager.Instance.Menu.volume = 0.0f;
             if (AdsAPI.Instance.VungleIsVideoAvailable())
+            {
+                SoundManager.Instance.Menu.volume = 0.0f;
                 AdsAPI.Instance.VungleShowIncentiveVideo();
+            }
         }
         else
         {
@@ -448,7 +450,7 @@ public class NGUIManager : MonoBehaviour
         // Resets the run score before the next run; this path does not reset CheckTime.
         Player.Instance.Coins = 0;
 
-        if (Application.platform == RuntimePlatform.IPhonePlayer)
+        if (Application.platform == RuntimePlatform.IPhonePlayer || Application.platform == RuntimePlatform.Android)
         {
             if (!Main.Instance.singlePlayer)
             {
@@ -691,9 +693,8 @@ public class NGUIManager : MonoBehaviour
             selectionMenu.SetActive(false);
             totalScore_gameover.text = Preferences.Instance.totalScore.ToString();
             gameScore_gameover.text = Player.Instance.Coins.ToString();
-            // Runs every frame while the game-over screen is up, so Nextpeer gets the death call
-            // many times in a match.
-            if (NextPeerManager.gameStart)
+            // A match not yet reported over gets the death call once; NextPeer_OnDeath clears npStart.
+            if (NextPeerManager.gameStart && NextPeerManager.npStart)
             {
                 NextPeerManager.NextPeer_OnDeath(Player.Instance.Coins);
             }

@@ -65,10 +65,13 @@ public class JobTests : Play
         LoadGame();
         StartRun();
         Player first = Player.Instance;
+        first.transform.position = new Vector3(100, 0, -6);
+        Run("wait 20");
         Assert.Contains("main=MENU level=GAMEOVER panels=mainMenu score=", Run("Game_MainMenu"));
         Run("wait 0.1");
         Assert.False(first);
         StartRun();
+        Assert.Equal(0, Private<float>(LevelManager.Instance, "powerUpExtraTime"));
         Player.Instance.CheckTime = 0;
         Run("wait 1.2");
         Assert.Contains("main=TUTORIAL", Run("GameOver_TryAgain"));
@@ -147,6 +150,8 @@ public class JobTests : Play
         Assert.Contains("main=GAMEOVER level=GAMEOVER panels=road,gameOver", Run("wait 1.2"));
         Assert.False(NextPeerManager.gameStart);
         Assert.Contains("Nextpeer: tournament over with score 0", log.ToString());
+        Assert.Contains("main=GAME level=GAME panels=road,gameHUD", Run("GameOver_TryAgain", "Tutorial_Back", "wait 0.1"));
+        Assert.True(NextPeerManager.gameStart);
     }
 
     [Fact]

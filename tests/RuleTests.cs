@@ -134,6 +134,12 @@ public class RuleTests : Play
         Run("wait 0.5");
         PowerUp overtime = Assert.Single(clocks, clock => clock.isActive);
         Assert.Equal(level.spawndistance - 0.5f * overtime.speedAcceleration, overtime.transform.position.z, 1);
+        level.callArray = new[] { new CallArray { enemy_position = new float[] { 0 }, addcall_position = new float[0] } };
+        Player.Instance.CheckTime = 10;
+        Run("wait 0.1");
+        Player.Instance.CheckTime = 3;
+        Run("wait 0.1");
+        Assert.DoesNotContain("Exception", log.ToString());
     }
 
     [Fact]
