@@ -9,7 +9,7 @@ public class PowerUp : MonoBehaviour
 	public GameObject Shadow;
     public CharacterController controller;
 	public float speedAcceleration;
-	float tempspeedAcceleration;
+	float baseSpeedAcceleration;
 	Vector3 linearVector;
 	
     float startTime;
@@ -18,7 +18,7 @@ public class PowerUp : MonoBehaviour
     void Awake()
 	{
 		// Keeps the configured speed so Activate can restore it after ZombieHit has slowed it.
-		tempspeedAcceleration = speedAcceleration;
+		baseSpeedAcceleration = speedAcceleration;
 	}
 	
 	// Use this for initialization
@@ -75,7 +75,7 @@ public class PowerUp : MonoBehaviour
 	{
 		this.transform.position = position;
 		isActive = true;
-		speedAcceleration = tempspeedAcceleration;
+		speedAcceleration = baseSpeedAcceleration;
 	}
 	
 	public void Desactive()

@@ -118,15 +118,15 @@ public class Preferences : MonoBehaviour
 		bool hasMusic = PlayerPrefs.HasKey(musickey);
 
 		int i = 0;
-		bool flag = true;
+		bool hasScores = true;
 
-		bool flag1 = true;
+		bool hasUnlocks = true;
 
-		for(; i < score.Length && flag; i++)
+		for(; i < score.Length && hasScores; i++)
 		{
 			if(!PlayerPrefs.HasKey(scorekey + i.ToString()))
 			{
-				flag = false;
+				hasScores = false;
 			}
 		}
 
@@ -134,11 +134,11 @@ public class Preferences : MonoBehaviour
 		{
 				if(!PlayerPrefs.HasKey(unlockkey + j.ToString()))
 				{
-					flag1 = false;
+					hasUnlocks = false;
 				}
 		}
 
-		return hasFx && hasMusic && flag && flag1;
+		return hasFx && hasMusic && hasScores && hasUnlocks;
 	}
 
 	/// <summary>
@@ -195,13 +195,13 @@ public class Preferences : MonoBehaviour
 	public void InsertScore(int insertion)
 	{
 		int i = 0;
-		bool flag = false;
+		bool inserted = false;
 
 		Debug.Log ("SC " + insertion);
 		totalScore += insertion;
 		Debug.Log("totalScore" + totalScore);
 
-		for (; !flag && i < score.Length; i++) 
+		for (; !inserted && i < score.Length; i++) 
 		{
 
 			if(score[i] < insertion)
@@ -213,7 +213,7 @@ public class Preferences : MonoBehaviour
 				}
 					
 				score[i] = insertion;
-				flag = true;
+				inserted = true;
 			}
 		}
 
