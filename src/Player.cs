@@ -112,7 +112,7 @@ public class Player : MonoBehaviour
 
     private void PlayAnim()
     { 
-        animationObject.gameObject.GetComponent<Animation>().animation.PlayQueued("walk");
+        animationObject.animation.PlayQueued("walk");
     }
 
 	// Update is called once per frame
@@ -120,7 +120,7 @@ public class Player : MonoBehaviour
 	{
 		if(LevelManager.Instance.levelstate == LevelManager.LevelStates.GAME)
 		{
-            if (animationObject.gameObject.GetComponent<Animation>().animation.IsPlaying("standandfire"))
+            if (animationObject.animation.IsPlaying("standandfire"))
             {
                 firing = true;
             }
@@ -139,7 +139,7 @@ public class Player : MonoBehaviour
 
             if (Input.GetKeyDown(KeyCode.Space) || (Input.touchCount > 0 && Input.GetTouch(0).phase == TouchPhase.Began))
 			{
-                animationObject.gameObject.GetComponent<Animation>().animation.Play("standandfire");
+                animationObject.animation.Play("standandfire");
 
                 // A tap while a shot is pending fires at once and restarts the delay, so a second
                 // bullet follows 0.35 s later.

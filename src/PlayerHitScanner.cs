@@ -21,7 +21,7 @@ public class PlayerHitScanner : MonoBehaviour
 		else if(collider.gameObject.tag == "ZombieCoin")
 		{
 			Player.Instance.ApplyDamage();	
-                    Player.Instance.animationObject.GetComponent<Animation>().animation.Play("getStruck");
+                    Player.Instance.animationObject.animation.Play("getStruck");
 		}
 		else if(collider.gameObject.tag == "coin1")
 		{

@@ -89,11 +89,6 @@ namespace UnityEngine
             get { return gameObject.transform; }
         }
 
-        public Animation animation
-        {
-            get { return gameObject.animation; }
-        }
-
         public Rigidbody rigidbody
         {
             get { return GetComponent<Rigidbody>(); }
